@@ -75,6 +75,27 @@ namespace ADODAL
             }
         }
 
+        /// <summary>
+        /// Values are bound in order as @p0, @p1, ... (by name on SQL Server, by position on Access).
+        /// </summary>
+        public DataSet GetDataSet(string MyText, params object[] Values)
+        {
+            if (gFunction.Reg.isNet_DataBase())
+            {
+                SQLFactory sqlDal = new SQLFactory();
+                return sqlDal.GetDataSet(MyText, Values);
+            }
+
+            DataSet ds = new DataSet();
+            using (OleDbConnection conn = new OleDbConnection(ADOHelper.CONN_ACCESS))
+            {
+                OleDbCommand cmd = new OleDbCommand(MyText, conn);
+                cmd.Parameters.AddRange(ToParams(Values));
+                new OleDbDataAdapter(cmd).Fill(ds);
+            }
+            return ds;
+        }
+
         public OleDbDataReader GetRecordset(CommandType cmdType, string cmdText, params OleDbParameter[] cmdParms)
         {
             // Always uses the Access connection string, whatever isNet_DataBase returns.
@@ -144,6 +165,42 @@ namespace ADODAL
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Values are bound in order as @p0, @p1, ... (by name on SQL Server, by position on Access).
+        /// </summary>
+        public int ExecSQL(string MyText, params object[] Values)
+        {
+            if (gFunction.Reg.isNet_DataBase())
+            {
+                SQLFactory sqlDal = new SQLFactory();
+                return sqlDal.ExecSQL(MyText, Values);
+            }
+
+            using (OleDbConnection conn = new OleDbConnection(ADOHelper.CONN_ACCESS))
+            {
+                conn.Open();
+                using (OleDbTransaction myTrans = conn.BeginTransaction())
+                {
+                    try
+                    {
+                        int val = ADOHelper.ExecuteNonQuery(myTrans, CommandType.Text, MyText, ToParams(Values));
+                        myTrans.Commit();
+                        return val;
+                    }
+                    catch
+                    {
+                        myTrans.Rollback();
+                        throw;
+                    }
+                }
+            }
+        }
+
+        private static OleDbParameter[] ToParams(object[] Values)
+        {
+            return Array.ConvertAll(Values, v => new OleDbParameter("?", v ?? DBNull.Value));
         }
 
         /// <summary>

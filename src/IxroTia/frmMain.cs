@@ -10,7 +10,6 @@ using System.Net.Sockets;
 using System.Threading;
 using ADODAL;
 using System.IO;
-using MSWinCommunication;
 using gFunction;
 namespace IxroTia
 {
@@ -250,8 +249,8 @@ namespace IxroTia
 			{
 				// Both images load from the application folder, so a missing file throws and ends
 				// the startup.
-				this.picMark.Image = Image.FromFile(Application.StartupPath+"\\bLogo.gif");
-				this.picInfo.Image = Image.FromFile(Application.StartupPath + "\\ReStart.jpg");
+				this.picMark.Image = Image.FromFile(Path.Combine(Application.StartupPath, "bLogo.gif"));
+				this.picInfo.Image = Image.FromFile(Path.Combine(Application.StartupPath, "ReStart.jpg"));
 				this.GetTerminal();
 				int iCount = this.tvData.Nodes.Count;    //计算总节点数
 				xLocation = this.gbWatch.Location;
@@ -373,7 +372,7 @@ namespace IxroTia
             // prefix checks above.
             if (Version.StartsWith("9999"))
             {
-                this.picMark.Image = Image.FromFile(Application.StartupPath + "\\bLogo9999.gif");
+                this.picMark.Image = Image.FromFile(Path.Combine(Application.StartupPath, "bLogo9999.gif"));
                 this.mnuLocateEmployee.Text = "住户定位";
                 this.mnuImportAccount.Text = "导入住户信息";
                 this.mnuConvertDepartment.Text = "住户物业转换";
@@ -663,6 +662,139 @@ namespace IxroTia
         {
             // Disposing the main form closes the window.
             this.Dispose();
+        }
+
+        private void mnuAccount_Click(object sender, System.EventArgs e)
+        {
+            new IxroTia.Account.frmAccount().ShowDialog();
+        }
+
+        private void mnuPersonGroup_Click(object sender, System.EventArgs e)
+        {
+            new IxroTia.Controller.frmGroup().ShowDialog();
+        }
+
+        private void mnuWarrantSetting_Click(object sender, System.EventArgs e)
+        {
+            new IxroTia.Controller.frmWarrantList().ShowDialog();
+        }
+
+        private void mnuSetDevice_Click(object sender, System.EventArgs e)
+        {
+            new IxroTia.Account.frmSetDevice().ShowDialog();
+        }
+
+        private void mnuDeviceSetting_Click(object sender, System.EventArgs e)
+        {
+            new IxroTia.Terminal.frmNetDeviceList7878().ShowDialog();
+        }
+
+        private void tmNewTerminal_Click(object sender, System.EventArgs e)
+        {
+            IxroTia.Terminal.frmTerminal f = new IxroTia.Terminal.frmTerminal();
+            f.ShowDialog();
+            if (f.Ret == DialogResult.OK) GetTerminal();
+        }
+
+        private void mnuEditTerminal_Click(object sender, System.EventArgs e)
+        {
+            IxroTia.Terminal.frmTerminal f = new IxroTia.Terminal.frmTerminal();
+            f.TerminalNode = tvData.SelectedNode;
+            f.TerminalNum = Convert.ToInt32(((DataRow)tvData.SelectedNode.Tag)["TerminalNum"]);
+            f.ShowDialog();
+            if (f.Ret == DialogResult.OK) GetTerminal();
+        }
+
+        /// <summary>
+        /// 右键：根节点、控制器、门、读头各有自己的菜单（按节点层次）
+        /// </summary>
+        private void tvData_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right) return;
+            tvData.SelectedNode = e.Node;
+            ContextMenuStrip[] cm = { cmBlank, cmNodeMenu, cmDoor, cmReader };
+            cm[e.Node.Level].Show(tvData, e.Location);
+        }
+
+        private void mnuReName_Click(object sender, System.EventArgs e)
+        {
+            tvData.SelectedNode.BeginEdit();
+        }
+
+        /// <summary>
+        /// 节点的 ToolTipText 是更新语句模板，$NewName$ 换成新名称（标签中“编号-”前缀之后的部分）
+        /// </summary>
+        private void tvData_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+        {
+            if (e.Label == null || e.Label.Trim().Length == 0 || e.Node.Level == 0)
+            {
+                e.CancelEdit = true;
+                return;
+            }
+            DataRow dRow = (DataRow)e.Node.Tag;
+            string NewName = e.Label.Substring(e.Label.IndexOf('-') + 1);
+            string aSql = e.Node.ToolTipText.Replace("$NewName$", NewName.Replace("'", "''")) + " Where TerminalNum = @p0";
+            if (e.Node.Level == 1)
+            {
+                dal.ExecSQL(aSql, dRow["TerminalNum"]);
+                return;
+            }
+            string Key = e.Node.Level == 2 ? "DoorNum" : "ReaderNum";
+            dal.ExecSQL(aSql + " and " + Key + " = @p1", dRow["TerminalNum"], dRow[Key]);
+        }
+
+        /// <summary>
+        /// 开始/停止实时监控：在控制器的监听端口接收刷卡记录
+        /// </summary>
+        private void mnuMonitor_Click(object sender, System.EventArgs e)
+        {
+            if (xSocket != null)
+            {
+                timer1.Enabled = false;
+                xSocket.Close();
+                xSocket = null;
+                mnuMonitor.Text = "开始监控";
+                return;
+            }
+            dtEmployee = dal.GetDataSet("Select CardID,EmployeeName,Remark,Account,Photo from sEmployee").Tables[0];
+            dtDoor = dal.GetDataSet("Select sDoor.TerminalNum,sDoor.DoorNum,TerminalName,DoorName from sDoor inner join sTerminal on sDoor.TerminalNum = sTerminal.TerminalNum").Tables[0];
+            DataTable tb = dal.GetDataSet("Select ListenPortNum from sTerminal").Tables[0];
+            xSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            xSocket.Bind(new IPEndPoint(IPAddress.Any, Convert.ToInt32(tb.Rows[0]["ListenPortNum"])));
+            mnuMonitor.Text = "停止监控";
+            timer1.Enabled = true;
+        }
+
+        /// <summary>
+        /// 每个数据报是一条 0x32 记录应答：序号(2)、卡号(3)、压缩时间(4)、读头/操作码(1)
+        /// </summary>
+        private void timer1_Tick(object sender, System.EventArgs e)
+        {
+            Trade trade = new Trade();
+            while (xSocket.Available > 0)
+            {
+                byte[] Buff = new byte[1024];
+                Array.Resize(ref Buff, xSocket.Receive(Buff));
+                byte[] d = null;
+                string strCmd = trade.Decoder(Buff, ref d);
+                if (strCmd.StartsWith("Err:")) continue;
+                // 整帧：B7 02 控制器号(2) 长度 数据... 校验和(2) B7，数据从第 5 字节起
+                int TerminalNum = (d[2] << 8) + d[3];
+                int tmp = (d[10] << 24) + (d[11] << 16) + (d[12] << 8) + d[13];
+                DateTime dt = new DateTime(2000 + ((tmp >> 26) & 0x3F), (tmp >> 22) & 0x0F, (tmp >> 17) & 0x1F, (tmp >> 12) & 0x1F, (tmp >> 6) & 0x3F, tmp & 0x3F);
+                string CardID = strCmd.Substring(14, 6).PadLeft(8, '0');
+                int InDoor = d[14] & 0x3F;
+                int OperaCodeA = (d[14] >> 6) & 0x03;
+                CreateNewRow((d[5] << 8) + d[6], CardID, TerminalNum, OperaCodeA, dt.ToString("yyyy-MM-dd HH:mm:ss"), InDoor, true);
+                dal.ExecSQL("Insert into mData(CardID,sDateTime,rDateTime,TerminalNum,DoorNum,ReaderNum,OperaResult,OperaCode,Account) Values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8)",
+                    CardID, CurrData.sDateTime, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), TerminalNum, CurrData.DoorNum, OperaCodeA, CurrData.OperaResult, InDoor, Convert.ToInt32(CurrData.Account));
+            }
+        }
+
+        private void mnuClearMonitor_Click(object sender, System.EventArgs e)
+        {
+            dgData.Rows.Clear();
+            txtResult.Clear();
         }
     }
 }

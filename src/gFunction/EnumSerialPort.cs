@@ -38,7 +38,7 @@ namespace gFunction
                 for (num = 0; num < cbBuffer; num++)
                 {
                     pi1[num] = (PORT_INFO_1)Marshal.PtrToStructure(pTemp, typeof(PORT_INFO_1));
-                    pTemp = (IntPtr)((int)pTemp + Marshal.SizeOf(typeof(PORT_INFO_1)));
+                    pTemp = (IntPtr)((long)pTemp + Marshal.SizeOf(typeof(PORT_INFO_1)));
                     if (pi1[num].pName.StartsWith("COM"))
                     {
                         strs[count] = pi1[num].pName.Trim().Substring(0, pi1[num].pName.Trim().Length - 1).Trim();

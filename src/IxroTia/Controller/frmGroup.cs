@@ -35,7 +35,7 @@ namespace IxroTia.Controller
             GetGroup();
 
             // Role 1 can browse and search but cannot create, save or delete groups.
-            if (IxroTia.Controller.frmLogin.GetOperaRole() == 1)
+            if (frmLogin.GetOperaRole() == 1)
             {
                 btnSave.Visible = false;
                 btnDelete.Visible = false;
@@ -388,7 +388,7 @@ namespace IxroTia.Controller
             {
                 if (node.Nodes.Count == 0)
                 {
-                    if (node.Checked)
+                    if (node.Checked && node.ImageIndex == 1)
                     {
                         GroupMember += node.Tag.ToString().Split('-')[0] + ",";
                     }

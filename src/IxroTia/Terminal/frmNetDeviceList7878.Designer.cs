@@ -47,6 +47,7 @@ namespace IxroTia.Terminal
             this.xDeviceType = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.btnSearchByIP = new System.Windows.Forms.Button();
+            this.btnInitDevice = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgData)).BeginInit();
             this.SuspendLayout();
             // 
@@ -223,11 +224,22 @@ namespace IxroTia.Terminal
             this.btnSearchByIP.UseVisualStyleBackColor = true;
             this.btnSearchByIP.Click += new System.EventHandler(this.btnSearchByIP_Click);
             // 
+            // btnInitDevice
+            // 
+            this.btnInitDevice.Location = new System.Drawing.Point(463, 301);
+            this.btnInitDevice.Name = "btnInitDevice";
+            this.btnInitDevice.Size = new System.Drawing.Size(88, 23);
+            this.btnInitDevice.TabIndex = 15;
+            this.btnInitDevice.Text = "初始化设备";
+            this.btnInitDevice.UseVisualStyleBackColor = true;
+            this.btnInitDevice.Click += new System.EventHandler(this.btnInitDevice_Click);
+            // 
             // frmNetDeviceList7878
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(994, 341);
+            this.Controls.Add(this.btnInitDevice);
             this.Controls.Add(this.btnSearchByIP);
             this.Controls.Add(this.dgData);
             this.Controls.Add(this.btnConfig);
@@ -264,5 +276,6 @@ namespace IxroTia.Terminal
         private System.Windows.Forms.DataGridViewTextBoxColumn xDeviceType;
         private System.Windows.Forms.Timer timer1;
         private System.Windows.Forms.Button btnSearchByIP;
+        private System.Windows.Forms.Button btnInitDevice;
     }
 }

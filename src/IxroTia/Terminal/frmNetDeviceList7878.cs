@@ -280,6 +280,7 @@ namespace IxroTia.Terminal
             MessageBox.Show("初始化网络设备成功！", "初始化网络设备",
                  MessageBoxButtons.OK, MessageBoxIcon.Information);
             SearchNode("255.255.255.255");
+            SearchNetNode("255.255.255.255");
         }
         /// <summary>
         /// Sends one datagram to strIP on port 65535, sleeps SleepTime, then gives the reply 10 ms.
@@ -448,7 +449,7 @@ namespace IxroTia.Terminal
                 }
                 // Runs only after every device step succeeded, so the terminals stay linked to the
                 // device at its new address.
-                dal.UpdateRecordset("Update sTerminal Set tComID = '" + newIP.Replace("'", "''") + "' Where tComID = '" + oldIP.Replace("'", "''") + "'");
+                dal.UpdateRecordset("Update sTerminal Set tComID = '" + newIP.Replace("'", "''") + "' Where tComID = '" + dgData.CurrentRow.Cells["xIP"].Value.ToString().Replace("'", "''") + "'");
 
                 MessageBox.Show("修改IP地址成功！", "DS Manager", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 

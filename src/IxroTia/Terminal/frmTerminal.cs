@@ -92,7 +92,7 @@ namespace IxroTia.Terminal
         private bool IsValidIP(string IP)
         {
             string Num = @"(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])";   //子网数字范围(0-255)
-            string regex = Num + @"\." + Num + @"\." + Num + @"\." + Num;
+            string regex = "^" + Num + @"\." + Num + @"\." + Num + @"\." + Num + "$";
             if (System.Text.RegularExpressions.Regex.IsMatch(IP, regex))
             {
                 return true;
@@ -105,7 +105,7 @@ namespace IxroTia.Terminal
 
         private void btnSelect_Click(object sender, EventArgs e)
         {
-            frmNetDeviceList f = new frmNetDeviceList();
+            frmNetDeviceList7878 f = new frmNetDeviceList7878();
             f.Tag = this;
             f.ShowDialog();
             // CurrDevice is "number,IP,port,listenPort", and it is empty when nothing was picked.
@@ -182,7 +182,7 @@ namespace IxroTia.Terminal
         {
             Trade c_trade = new Trade();
             byte[] outData = null;
-            string d1 = c_trade.Decoder(DataBuff, xTerminalNum, out outData);
+            string d1 = c_trade.Decoder(DataBuff, xTerminalNum, ref outData);
 
             if (DataBuff == null)
             {

@@ -557,17 +557,16 @@ namespace IxroTia.Terminal
                         // Each network command is preceded by a 250 ms pause. The serial path has
                         // no pause.
                         Thread.Sleep(250);
-                        // The controller gets the alarm time in 5-second units. Convert.ToInt32 on
-                        // a decimal rounds to the nearest whole number, ties to even. For example,
-                        // 1 min 7 s is 67 s, 67 / 5 = 13.4, and 13 is sent.
+                        // The controller gets the alarm time in 5-second units; the Encoder divides
+                        // the seconds given here by 5 (67 s sends 13).
                         Data = ucCommTrans1.NetTransDecode(_TerminalNum, TcpComID, 0x23,
-                                                           Convert.ToInt32((mupWarnTimeMinu.Value*60 + mupWarnTimeSec.Value)/5), null, PortNum);
+                                                           Convert.ToInt32(mupWarnTimeMinu.Value*60 + mupWarnTimeSec.Value), null, PortNum);
                     }
                     else
                     {
                         Data = ucCommTrans1.ComTransDecode(_TerminalNum, Convert.ToInt32(TcpComID),
                                                            BaudRate, 0x23,
-                                                           Convert.ToInt32((mupWarnTimeMinu.Value*60 + mupWarnTimeSec.Value)/5), null, 3);
+                                                           Convert.ToInt32(mupWarnTimeMinu.Value*60 + mupWarnTimeSec.Value), null, 3);
                     }
 
                     if (Data == null)

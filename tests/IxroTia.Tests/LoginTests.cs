@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using IxroTia.Tests.Harness;
+using Xunit;
+
+namespace IxroTia.Tests
+{
+    public class LoginTests : UiTest
+    {
+        public LoginTests(AppFixture app) : base(app) { }
+
+        [Fact]
+        public void SeededOperatorLogsInAndWrongPasswordIsRefused()
+        {
+            DialogResult result = DialogResult.None;
+            var shown = Ui.Start(() => result = new frmLogin().ShowDialog());
+            frmLogin f = Ui.WaitForm<frmLogin>();
+
+            Ui.Do(() => { Ui.Field<TextBox>(f, "txtOperaName").Text = "admin"; Ui.Field<TextBox>(f, "txtOperaPwd").Text = "wrong"; });
+            Assert.Equal("操作员或密码错误！", Ui.Message(() => Ui.Field<Button>(f, "btnOK").PerformClick()));
+            Assert.True(Ui.Get(() => f.Visible));
+
+            Ui.Do(() => { Ui.Field<TextBox>(f, "txtOperaPwd").Text = "admin"; Ui.Field<Button>(f, "btnOK").PerformClick(); });
+            Ui.Wait(shown);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal("admin", frmLogin.CurrOperaName);
+            Assert.Equal(0, frmLogin.GetOperaRole());
+        }
+    }
+}
