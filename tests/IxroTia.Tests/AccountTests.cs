@@ -247,11 +247,6 @@ namespace IxroTia.Tests
             Ui.Wait(t);
         }
 
-        static TreeNode Node(frmAccount f, string id)
-        {
-            return Ui.Get(() => Find(Ui.Field<TreeView>(f, "tvData").Nodes, id));
-        }
-
         static TreeNode Find(TreeNodeCollection nodes, string id)
         {
             foreach (TreeNode n in nodes)

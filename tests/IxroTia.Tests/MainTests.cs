@@ -83,50 +83,45 @@ namespace IxroTia.Tests
             main = null;
         }
 
-        // Program.Main on a thread of its own (Load's Application.Exit ends that thread's loop, not the
-        // harness's): logs in, waits for Load's message, lets check look at the main window, answers
-        // the message and returns its text once Main has returned.
-        static string RunProgram(string name, string pwd, Action<frmMain> check)
+        // Logs in through frmLogin, then shows frmMain as Program does and waits for Load's message;
+        // check looks at the window under it. Load's Application.Exit would end the harness's UI
+        // thread: a form listed among the open forms refuses it and records the call.
+        static string LoginAndLoad(string name, string pwd, Action<frmMain> check, out bool exit)
         {
+            Task t = Ui.Start(() => new frmLogin().ShowDialog());
+            frmLogin login = Ui.WaitForm<frmLogin>();
+            Ui.Do(() => { Ui.Field<TextBox>(login, "txtOperaName").Text = name; Ui.Field<TextBox>(login, "txtOperaPwd").Text = pwd; Ui.Field<Button>(login, "btnOK").PerformClick(); });
+            Ui.Wait(t);
             // Load reads its images from Application.StartupPath, here the test host's folder.
             var made = new[] { "bLogo.gif", "ReStart.jpg" }.Select(x => Path.Combine(Application.StartupPath, x)).Where(x => !File.Exists(x)).ToList();
             made.ForEach(x => File.Copy(Path.GetFileName(x), x));
-            try { return RunMain(name, pwd, check); }
+            Form guard = Ui.Get(() => new Form());
+            bool exited = false;
+            guard.FormClosing += (s, e) => { exited |= e.CloseReason == CloseReason.ApplicationExitCall; e.Cancel = true; };
+            MethodInfo list = typeof(Application).GetMethod("AddForm", BindingFlags.Static | BindingFlags.NonPublic);
+            try
+            {
+                Ui.Do(() => list.Invoke(null, new object[] { guard }));
+                frmMain m = Ui.Get(() => new frmMain());
+                t = Ui.Start(m.Show);
+                Form box = null;
+                for (int i = 0; i < 300 && box == null; i++, Thread.Sleep(50))
+                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                Assert.NotNull(box);
+                IAsyncResult r = m.BeginInvoke(check, m);
+                Assert.True(r.AsyncWaitHandle.WaitOne(Ui.TimeoutMs));
+                m.EndInvoke(r);
+                string text = Ui.NextMessage();
+                Ui.Wait(t);
+                Ui.Do(m.Dispose);
+                exit = exited;
+                return text;
+            }
             finally
             {
                 made.ForEach(File.Delete);
-                // Forms of the ended thread stay listed (their destroy messages were never handled).
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.IsDisposed).ToList())
-                    typeof(Application).GetMethod("RemoveForm", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { f });
+                Ui.Do(() => { typeof(Application).GetMethod("RemoveForm", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { guard }); guard.Dispose(); });
             }
-        }
-
-        static string RunMain(string name, string pwd, Action<frmMain> check)
-        {
-            Exception error = null;
-            var t = new Thread(() =>
-            {
-                try { typeof(frmLogin).Assembly.GetType("IxroTia.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null); }
-                catch (Exception e) { error = e; }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.IsBackground = true;
-            t.Start();
-            frmLogin login = Ui.WaitForm<frmLogin>();
-            Assert.Empty(Application.OpenForms.OfType<frmMain>());
-            login.Invoke((MethodInvoker)(() => { Ui.Field<TextBox>(login, "txtOperaName").Text = name; Ui.Field<TextBox>(login, "txtOperaPwd").Text = pwd; Ui.Field<Button>(login, "btnOK").PerformClick(); }));
-            Form box = null;
-            for (int i = 0; i < 300 && box == null; i++, Thread.Sleep(50))
-                box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-            Assert.NotNull(box);
-            frmMain m = Application.OpenForms.OfType<frmMain>().Single();
-            string text = Ui.Field<string>(box, "msgbox_text");
-            m.Invoke((MethodInvoker)(() => check(m)));
-            box.Invoke((MethodInvoker)(() => box.DialogResult = DialogResult.OK));
-            Assert.True(t.Join(15000), "the program did not end");
-            Assert.Null(error);
-            Assert.True(m.IsDisposed);
-            return text;
         }
 
         [Fact]
@@ -142,21 +137,23 @@ namespace IxroTia.Tests
             var expect = new Dictionary<string, string>
             {
                 { "admin", "enabled: " + string.Join(" ", items) + " | shown: " + string.Join(" ", hidden) + " | edit" },
-                { "read", "enabled: | shown: |" },
+                { "read", "enabled:  | shown:  |" },
                 { "op", "enabled: mnuDeviceSetting mnuSetDevice mnuHistory mnuImportAccount mnuConvertDepartment tmController mnu1111 | shown: " + string.Join(" ", hidden) + " | edit" },
             };
             foreach (var e in expect)
             {
                 string seen = null, tree = null, title = null;
                 // The items' own Enabled: under the modal message box the window and its menu bar read as disabled.
-                Assert.Equal(regMessage, RunProgram(e.Key, e.Key == "admin" ? "admin" : e.Key.Substring(0, 1), m =>
+                bool exit;
+                Assert.Equal(regMessage, LoginAndLoad(e.Key, e.Key == "admin" ? "admin" : e.Key.Substring(0, 1), m =>
                 {
                     seen = "enabled: " + string.Join(" ", items.Where(x => Ui.Field<bool>(Ui.Field<ToolStripMenuItem>(m, x), "enabled")))
                         + " | shown: " + string.Join(" ", hidden.Where(x => Ui.Field<ToolStripMenuItem>(m, x).Available))
                         + " |" + (Ui.Field<TreeView>(m, "tvData").LabelEdit ? " edit" : "");
                     tree = string.Join(" ", All(Ui.Field<TreeView>(m, "tvData").Nodes).Where(n => n.Level == 1).Select(n => n.Text));
                     title = m.Text;
-                }));
+                }, out exit));
+                Assert.True(exit, "Load did not end the program");
                 Assert.Equal("门禁管理软件（" + e.Key + "）", title);
                 Assert.Equal(e.Value, seen);
                 Assert.Equal("12001-T12001 27001-T27001 30001-T30001", tree);

@@ -43,6 +43,7 @@ namespace IxroTia.Account
             this.txtParent.Size = new System.Drawing.Size(180, 21);
             this.txtParent.TabIndex = 1;
             this.txtParent.ReadOnly = true;
+            this.txtParent.TabStop = false;
             // 
             // label2
             // 

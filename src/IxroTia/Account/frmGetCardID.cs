@@ -394,10 +394,9 @@ namespace IxroTia.Account
                         dd = ((tmp >> 17) & 0x1F);
                         mm = ((tmp >> 22) & 0x0F);
                         yy = ((tmp >> 26) & 0x3F);
-                        // yy is only the year within a century, and the string is parsed with the
-                        // current culture. An impossible value such as month 0 throws, and the
-                        // record is returned as "".
-                        DateTime dt = Convert.ToDateTime(yy + "-" + mm + "-" + dd + " " + hh + ":" + mi + ":" + ss);
+                        // yy is only the year within the century (20yy). An impossible value such
+                        // as month 0 throws, and the record is returned as "".
+                        DateTime dt = new DateTime(2000 + yy, mm, dd, hh, mi, ss);
                         sDateTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
                         // The card ID is taken as six characters at offset 4 of the decoded
                         // command and padded to the 8-digit form used in sEmployee.
