@@ -8,6 +8,7 @@
 # stand-in reads the card from $IXROTIA_READER_CARD (default /tmp/ixrotia-reader-card).
 set -e
 cd "$(dirname "$0")/.."
+export FONTCONFIG_FILE=$PWD/stubs/fonts.conf   # 宋体 -> AR PL UMing CN (see the file)
 flock /tmp/ixrotia-build.lock dotnet build -nologo -v:q src/IxroTia.csproj
 dotnet build -nologo -v:q -c Release stubs/SqlServer/SqlServer.csproj
 dotnet build -nologo -v:q -c Release stubs/Devices/Devices.csproj

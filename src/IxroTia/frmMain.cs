@@ -669,6 +669,11 @@ namespace IxroTia
             new IxroTia.Account.frmAccount().ShowDialog();
         }
 
+        private void mnuImportAccount_Click(object sender, System.EventArgs e)
+        {
+            new IxroTia.Account.frmImportAccount().ShowDialog();
+        }
+
         private void mnuPersonGroup_Click(object sender, System.EventArgs e)
         {
             new IxroTia.Controller.frmGroup().ShowDialog();
@@ -722,17 +727,21 @@ namespace IxroTia
         }
 
         /// <summary>
-        /// 节点的 ToolTipText 是更新语句模板，$NewName$ 换成新名称（标签中“编号-”前缀之后的部分）
+        /// 节点的 ToolTipText 是更新语句模板，$NewName$ 换成新名称（去掉节点自身的“编号-”前缀）
         /// </summary>
         private void tvData_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            if (e.Label == null || e.Label.Trim().Length == 0 || e.Node.Level == 0)
+            string Prefix = e.Node.Text.Substring(0, e.Node.Text.IndexOf('-') + 1);
+            string NewName = e.Label == null ? "" : e.Label.StartsWith(Prefix) ? e.Label.Substring(Prefix.Length) : e.Label;
+            if (NewName.Trim().Length == 0 || e.Node.Level == 0)
             {
                 e.CancelEdit = true;
                 return;
             }
             DataRow dRow = (DataRow)e.Node.Tag;
-            string NewName = e.Label.Substring(e.Label.IndexOf('-') + 1);
+            // The label keeps its "number-" prefix, as GetTerminal writes it.
+            e.CancelEdit = true;
+            e.Node.Text = Prefix + NewName;
             string aSql = e.Node.ToolTipText.Replace("$NewName$", NewName.Replace("'", "''")) + " Where TerminalNum = @p0";
             if (e.Node.Level == 1)
             {
@@ -759,6 +768,7 @@ namespace IxroTia
             dtEmployee = dal.GetDataSet("Select CardID,EmployeeName,Remark,Account,Photo from sEmployee").Tables[0];
             dtDoor = dal.GetDataSet("Select sDoor.TerminalNum,sDoor.DoorNum,TerminalName,DoorName from sDoor inner join sTerminal on sDoor.TerminalNum = sTerminal.TerminalNum").Tables[0];
             DataTable tb = dal.GetDataSet("Select ListenPortNum from sTerminal").Tables[0];
+            if (tb.Rows.Count == 0) { MessageBox.Show("尚未设置控制器！", "实时监控", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); return; }
             xSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             xSocket.Bind(new IPEndPoint(IPAddress.Any, Convert.ToInt32(tb.Rows[0]["ListenPortNum"])));
             mnuMonitor.Text = "停止监控";

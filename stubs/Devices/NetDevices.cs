@@ -1,7 +1,8 @@
 // Stands in for the two kinds of network module the device list finds on UDP port 65535:
-// - an "SCE3211" module answering text commands: X (search) -> "A<mac>/<ip>", L (login), E (end),
-//   I (initialise settings), G<key> -> "A<value>" (GGI gateway, GNM mask, GPN data port, GDI server
-//   IP, GDP server port), S<key><value> stores a value (SGI, SNM, SPN, SDI, SDP, SBR, STP...),
+// - an "SCE3211" module answering text commands: X (search) -> "A<mac>/<ip>", L (login), E (end:
+//   applies what I and S set since L), I (initialise settings), G<key> -> "A<value>" (GGI gateway,
+//   GNM mask, GPN data port, GDI server IP, GDP server port), S<key><value> sets a value (SGI, SNM,
+//   SPN, SDI, SDP, SBR, STP...),
 //   A<mac>//<ip> moves it to a new IP; every accepted command answers "A".
 // - a "TcpDevice" module: 'Z' (search, on 65535) -> 34 bytes (byte 1 = 42, 2-7 hardware ID, 8-9 own
 //   port, 10-13 IP, 14-17 gateway, 18-21 mask, 22-25 server IP, 26-27 terminal number, 28-29 server
@@ -23,7 +24,7 @@ class NetDevices
     // SCE3211
     string SceIP = "127.0.0.1";
     const string SceMac = "00-1E-C0-32-11-01";
-    Dictionary<string, string> SceSet, SceFactory;
+    Dictionary<string, string> SceSet, SceFactory, ScePending;
     // TcpDevice
     byte[] TcpIP = { 127, 0, 0, 1 }, TcpGW = { 127, 0, 0, 1 }, TcpMask = { 255, 0, 0, 0 }, TcpDesIP = { 127, 0, 0, 1 }, TcpDesIP2 = { 0, 0, 0, 0 };
     readonly byte[] TcpMac = { 0x00, 0x1E, 0xC0, 0x10, 0x01, 0x02 };
@@ -87,11 +88,12 @@ class NetDevices
         ip = SceIP;
         if (!For(to, ip)) return null;
         if (cmd == "X") return A(SceMac + "/" + SceIP);
-        if (cmd == "L" || cmd == "E") return A("");
-        if (cmd == "I") { SceSet = new Dictionary<string, string>(SceFactory); return A(""); }
+        if (cmd == "L") { ScePending = new Dictionary<string, string>(SceSet); return A(""); }
+        if (cmd == "E") { SceSet = ScePending ?? SceSet; ScePending = null; return A(""); }
+        if (ScePending != null && cmd == "I") { ScePending = new Dictionary<string, string>(SceFactory); return A(""); }
         if (cmd.StartsWith("A" + SceMac + "//")) { SceIP = cmd.Substring(SceMac.Length + 3); Follow(Sce, SceIP); return A(""); }
         if (cmd.Length >= 3 && cmd[0] == 'G' && SceSet.ContainsKey(cmd.Substring(1, 2))) return A(SceSet[cmd.Substring(1, 2)]);
-        if (cmd.Length >= 3 && cmd[0] == 'S') { SceSet[cmd.Substring(1, 2)] = cmd.Substring(3); return A(""); }
+        if (ScePending != null && cmd.Length >= 3 && cmd[0] == 'S') { ScePending[cmd.Substring(1, 2)] = cmd.Substring(3); return A(""); }
         return null;
     }
 

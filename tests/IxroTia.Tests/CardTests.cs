@@ -118,6 +118,7 @@ namespace IxroTia.Tests
             Ui.Do(Press(g, "btnQuery"));
             Assert.StartsWith("操作成功", Ui.NextMessage());
             Ui.Wait(t);
+            Assert.True(Ui.Get(() => f.Enabled));
             Assert.Equal("000D0E0F", Db.Scalar("Select CardID from sEmployee Where EmployeeID = 'E01'"));
         }
 

@@ -181,6 +181,7 @@ namespace IxroTia.Tests
             Opens<frmGroup>(click("mnuPersonGroup"));
             Opens<frmWarrantList>(click("mnuWarrantSetting"));
             Opens<frmSetDevice>(click("mnuSetDevice"));
+            Opens<frmImportAccount>(click("mnuImportAccount"));
             Opens<frmNetDeviceList7878>(click("mnuDeviceSetting"), d => Assert.Null(d.Tag));
             Opens<frmTerminal>(click("tmNewTerminal"), d => Assert.Null(d.TerminalNode));
             Opens<frmTerminal>(click("mnuNewTerminal"), d => Assert.Null(d.TerminalNode));
@@ -207,12 +208,16 @@ namespace IxroTia.Tests
             frmMain f = NewMain();
             TreeView tv = Ui.Field<TreeView>(f, "tvData");
             TreeNode[] n = Ui.Get(() => All(tv.Nodes).ToArray());
-            Action<TreeNode, string> rename = (node, label) => Ui.Do(() => Ui.Call(f, "tvData_AfterLabelEdit", tv, new NodeLabelEditEventArgs(node, label)));
+            // As typed in the tree: the edit box, then the end of the edit.
+            Ui.Get(() => tv.Handle);
+            Action<TreeNode, string> rename = (node, label) => Ui.Do(() => { node.BeginEdit(); Ui.Field<Control>(tv, "edit_text_box").Text = label; node.EndEdit(false); });
             rename(n[1], "27001-大楼'A");
-            rename(n[5], "2-侧门");
+            rename(n[5], "侧-门");     // typed over the whole label: the name keeps its '-'
+            rename(n[5], "2-");        // only the number left: cancelled
             rename(n[7], "2-侧门出");
+            Assert.Equal("27001-大楼'A 2-侧-门 2-侧门出", Ui.Get(() => n[1].Text + " " + n[5].Text + " " + n[7].Text));
             Assert.Equal("大楼'A T30001", string.Join(" ", Db.Query("Select TerminalName from sTerminal Where TerminalNum > 20000 Order by TerminalNum").Rows.Cast<DataRow>().Select(r => r[0])));
-            Assert.Equal("大门 前门 侧门", string.Join(" ", Db.Query("Select DoorName from sDoor Order by TerminalNum, DoorNum").Rows.Cast<DataRow>().Select(r => r[0])));
+            Assert.Equal("大门 前门 侧-门", string.Join(" ", Db.Query("Select DoorName from sDoor Order by TerminalNum, DoorNum").Rows.Cast<DataRow>().Select(r => r[0])));
             Assert.Equal("大门读头 前进 前出 后进 侧门出", string.Join(" ", Db.Query("Select ReaderName from sReader Order by TerminalNum, ReaderNum").Rows.Cast<DataRow>().Select(r => r[0])));
         }
 
@@ -254,6 +259,10 @@ namespace IxroTia.Tests
                 Ui.Do(() => Ui.Field<ToolStripMenuItem>(f, "mnuClearMonitor").PerformClick());
                 Assert.Empty(Ui.Rows(grid));
                 Ui.Do(() => Ui.Field<ToolStripMenuItem>(f, "mnuMonitor").PerformClick());
+                // No controller: said so, and nothing listens.
+                Db.Clear("sTerminal");
+                Assert.Equal("尚未设置控制器！", Ui.Message(() => Ui.Field<ToolStripMenuItem>(f, "mnuMonitor").PerformClick()));
+                Assert.Equal("开始监控", Ui.Get(() => Ui.Field<ToolStripMenuItem>(f, "mnuMonitor").Text));
             }
         }
     }

@@ -111,8 +111,10 @@ namespace IxroTia.Tests
             frmNetDeviceList7878 l = Ui.WaitForm<frmNetDeviceList7878>();
             DataGridView g = Grid(l);
             Pick(g, Sce);
-            Ui.Do(() => Ui.Call(l, "dgData_DoubleClick", g, EventArgs.Empty));
+            // The grid's own double-click path: the handler, then the grid's code after it.
+            Ui.Do(() => Ui.Call(g, "OnDoubleClick", EventArgs.Empty));
             Ui.Wait(t);
+            Assert.True(Ui.Get(() => f.Enabled));
             Assert.Equal("21001|127.0.0.1|" + dev.TcpPort(21001) + "|" + dev.ListenPort(21001),
                 string.Join("|", new[] { "txtTerminalNum", "txtIP", "txtPortNum", "txtListenPortNum" }.Select(n => Text(f, n))));
         }
@@ -144,9 +146,11 @@ namespace IxroTia.Tests
             Shows(g, "21001|127.0.0.1|00-1E-C0-32-11-01|15001|127.0.0.254|255.255.0.0|127.0.0.9||16001|SCE3211;" + tcp);
             Assert.Contains("GI=127.0.0.254 NM=255.255.0.0 PN=15001 DI=127.0.0.9 DP=16001", dev.Send("NET"));
 
-            // Init (its handler has no button on the form): factory settings, data port 1001, baud 3, TCP mode.
+            // Init: a row must be selected (a search leaves none); then factory settings, data port 1001,
+            // baud 3, TCP mode, applied when "E" ends the session.
+            Assert.Equal("请选择待初始化的网络设备", Click(l, "btnInitDevice"));
             Pick(g, Sce);
-            var t = Ui.Start(() => Ui.Call(l, "btnInitDevice_Click", null, EventArgs.Empty));
+            var t = Ui.Start(() => Ui.Field<Button>(l, "btnInitDevice").PerformClick());
             Assert.Equal("确定初始化网络设备吗？", Ui.NextMessage(DialogResult.Yes));
             Assert.Equal("初始化网络设备成功！", Ui.NextMessage());
             Ui.Wait(t);
@@ -175,7 +179,7 @@ namespace IxroTia.Tests
 
             // The TcpDevice's own dialog (a double click outside selection mode): only its IP is written.
             Pick(g, Tcp);
-            Ui.Start(() => Ui.Call(l, "dgData_DoubleClick", g, EventArgs.Empty));
+            Ui.Start(() => Ui.Call(g, "OnDoubleClick", EventArgs.Empty));
             frmNetDeviceConfig c = Ui.WaitForm<frmNetDeviceConfig>();
             Assert.Equal("22002|0.30.192.16.1.2", Text(c, "txtTerminalNum") + "|" + Text(c, "txtMac"));
             Set(c, "txtIP", "127.0.0.");

@@ -96,14 +96,14 @@ namespace IxroTia.Account
         }
 
         /// <summary>
-        /// After the device dialog this form is disposed. Only the first sSignCardDevice row is
+        /// After the device dialog this form is closed. Only the first sSignCardDevice row is
         /// read. SignType 10 reopens this form; any other value opens frmReadCardID with that type.
         /// </summary>
         private void btnSetDevice_Click(object sender, EventArgs e)
         {
             frmSetDevice frm = new frmSetDevice();
             frm.ShowDialog();
-            this.Dispose();
+            this.Close();
 
             DataSet ds = dal.GetDataSet("Select * from sSignCardDevice");
             if (ds.Tables[0].Rows.Count > 0)
@@ -162,7 +162,7 @@ namespace IxroTia.Account
                 MessageBox.Show("请选择卡号信息！", "数据操作", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            this.Dispose();
+            this.Close();
         }
 
         #region 数据采集

@@ -204,7 +204,7 @@ namespace IxroTia.Terminal
         /// </summary>
         private void btnInitDevice_Click(object sender, EventArgs e)
         {
-            if (dgData.SelectedRows == null)
+            if (dgData.SelectedRows.Count == 0)
             {
                 MessageBox.Show("请选择待初始化的网络设备", "Ds Manager", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -271,7 +271,7 @@ namespace IxroTia.Terminal
                 return;
             }
 
-            SendBuffLogin[0] = Convert.ToByte('E');
+            SendBuffLogin = System.Text.Encoding.ASCII.GetBytes("E");
             recCount = SocketTrans(DeviceIP, 65535, SendBuffLogin, 50, ref RecBuffLogin, ref DeviceIP);
 
             // This blocks the UI thread. The rescan starts only after it ends.
@@ -505,9 +505,9 @@ namespace IxroTia.Terminal
                           dgData.CurrentRow.Cells["xPort"].Value.ToString() + "," + 
                           dgData.CurrentRow.Cells["xDesPort"].Value.ToString(); 
 
-            // Callers read CurrDevice after the form is disposed. It stays "" if no row was
+            // Callers read CurrDevice after the form is closed. It stays "" if no row was
             // confirmed.
-            this.Dispose();
+            this.Close();
         }
         private void btnSearchNode_Click(object sender, EventArgs e)
         {
@@ -564,7 +564,7 @@ namespace IxroTia.Terminal
                                dgData.CurrentRow.Cells["xIP"].Value.ToString() + "," +
                                dgData.CurrentRow.Cells["xPort"].Value.ToString() + "," +
                                dgData.CurrentRow.Cells["xDesPort"].Value.ToString();
-                this.Dispose();
+                this.Close();
                 return;
             }
             btnConfig_Click(sender, e);
