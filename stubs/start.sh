@@ -38,5 +38,5 @@ exec unshare -n -p -f --mount-proc bash -c '
     k.SetValue(\"DataBase\", gFunction.EncryptDecrypt.Encrypt(\"SQLSERVER\"));
     k.SetValue(\"ConnString\", \"Data Source=127.0.0.1,21433;Initial Catalog=IxroTia;User ID=sa;Password=sa;Pooling=false\");
     k.Close();"
-  MONO_IOMAP=all mono IxroTia.exe
+  mono IxroTia.exe
 '

@@ -31,7 +31,7 @@ namespace IxroTia
         {
             string OperaName = txtOperaName.Text.Trim();
             DataTable tb = dal.GetDataSet("Select * from sOperator Where OperaName = @p0 and OperaPwd = @p1", OperaName, txtOperaPwd.Text).Tables[0];
-            if (OperaName.Length == 0 || tb.Rows.Count == 0)
+            if (tb.Rows.Count == 0)
             {
                 MessageBox.Show("操作员或密码错误！", "门禁管理软件", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 txtOperaPwd.Focus();

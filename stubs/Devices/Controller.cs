@@ -12,7 +12,6 @@ using System.Threading;
 class Controller
 {
     public int Num, TcpPort, ListenPort;
-    TimeSpan ClockOffset = TimeSpan.Zero;
     // Each record: card (3 bytes), packed date (4 bytes), reader (top 2 bits) | operation code.
     readonly List<byte[]> Records = new List<byte[]>();
     readonly Dictionary<byte, byte[]> Settings = new Dictionary<byte, byte[]>();
@@ -20,7 +19,7 @@ class Controller
 
     public Controller(int num, int tcpPort, int listenPort) { Num = num; TcpPort = tcpPort; ListenPort = listenPort; }
 
-    public DateTime Clock { get { lock (this) return DateTime.Now + ClockOffset; } }
+    public DateTime Clock { get { return DateTime.Now; } }
     public int RecordCount { get { lock (this) return Records.Count; } }
     public string Setting(byte cmd) { lock (this) return Settings.TryGetValue(cmd, out byte[] p) ? Convert.ToHexString(p) : "NONE"; }
     public string CmdList() { lock (this) return string.Join(" ", Cmds.Select(c => c.ToString("X2"))); }
@@ -84,7 +83,6 @@ class Controller
     static int Sum(byte[] f, int from, int to) { int s = 0; for (int i = from; i <= to; i++) s += f[i]; return s & 0xFFFF; }
 
     static byte Bcd(int v) { return (byte)(v / 10 * 16 + v % 10); }
-    static int FromBcd(byte b) { return (b >> 4) * 10 + (b & 0x0F); }
 
     // Command frame -> reply frame, or null when the frame is not for this controller.
     byte[] Handle(byte[] f)
@@ -101,7 +99,7 @@ class Controller
             switch (cmd)
             {
                 case 0x30:
-                    DateTime t = DateTime.Now + ClockOffset;
+                    DateTime t = DateTime.Now;
                     return Reply(new byte[] { Bcd(t.Year % 100), Bcd(t.Month), Bcd(t.Day),
                         (byte)(t.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)t.DayOfWeek), Bcd(t.Hour), Bcd(t.Minute), Bcd(t.Second) });
                 case 0x31:
@@ -111,10 +109,6 @@ class Controller
                     return Reply(r >= 1 && r <= Records.Count ? RecordData(r) : new byte[0]);
                 case 0x1D:
                     Records.Clear();
-                    return Reply(ack);
-                case 0x1C:
-                    ClockOffset = new DateTime(2000 + FromBcd(payload[0]), FromBcd(payload[1]), FromBcd(payload[2]),
-                        FromBcd(payload[4]), FromBcd(payload[5]), FromBcd(payload[6])) - DateTime.Now;
                     return Reply(ack);
                 case 0x93:
                 case 0x12:
@@ -165,7 +159,7 @@ class Controller
         int r;
         lock (this)
         {
-            DateTime t = DateTime.Now + ClockOffset;
+            DateTime t = DateTime.Now;
             uint d = (uint)((t.Year % 100) << 26 | t.Month << 22 | t.Day << 17 | t.Hour << 12 | t.Minute << 6 | t.Second);
             Records.Add(new byte[] { (byte)(card >> 16), (byte)(card >> 8), (byte)card,
                 (byte)(d >> 24), (byte)(d >> 16), (byte)(d >> 8), (byte)d, (byte)((reader & 0x03) << 6 | (operaCode & 0x3F)) });

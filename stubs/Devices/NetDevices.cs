@@ -6,8 +6,8 @@
 //   A<mac>//<ip> moves it to a new IP; every accepted command answers "A".
 // - a "TcpDevice" module: 'Z' (search, on 65535) -> 34 bytes (byte 1 = 42, 2-7 hardware ID, 8-9 own
 //   port, 10-13 IP, 14-17 gateway, 18-21 mask, 22-25 server IP, 26-27 terminal number, 28-29 server
-//   port, 30-33 second server IP); on its own port: "LSEASON"+4 IP bytes (login), 'P'+tag+bytes
-//   (tag 5 = IP; others kept as given), "RSEASON" (restart, applies what P set); each answers "A".
+//   port, 30-33 second server IP); on its own port: "LSEASON"+4 IP bytes (login), 'P'+5+IP bytes
+//   (new IP), "RSEASON" (restart, applies what P set); each answers "A".
 // A module answers datagrams sent to its IP or to 255.255.255.255, and only to loopback senders (or 0.0.0.0, the source of a broadcast on a lo route without src);
 // replies go out from its own IP so the search sees it there. When a module moves to a new IP, the
 // controller it fronts also listens there, as the program then reaches it at the new tComID.
@@ -31,7 +31,7 @@ class NetDevices
     int TcpPort, TcpTerminal, TcpDesPort;
     readonly Controller Sce, Tcp;
     bool TcpLogin;
-    readonly Dictionary<byte, byte[]> TcpTags = new Dictionary<byte, byte[]>(), TcpPending = new Dictionary<byte, byte[]>();
+    byte[] TcpPending;
 
     // sce fronts the controller sce, tcp fronts the controller tcp.
     public NetDevices(Controller sce, Controller tcp)
@@ -107,15 +107,11 @@ class NetDevices
             return TcpLogin ? A("") : null;
         }
         if (!TcpLogin) return null;
-        if (req.Length >= 2 && req[0] == 'P') { TcpPending[req[1]] = req.Skip(2).ToArray(); return A(""); }
+        if (req.Length == 6 && req[0] == 'P' && req[1] == 5) { TcpPending = req.Skip(2).ToArray(); return A(""); }
         if (cmd == "RSEASON")
         {
-            foreach (KeyValuePair<byte, byte[]> p in TcpPending)
-            {
-                if (p.Key == 5) { TcpIP = p.Value; Follow(Tcp, string.Join(".", TcpIP)); }
-                else TcpTags[p.Key] = p.Value;
-            }
-            TcpPending.Clear();
+            if (TcpPending != null) { TcpIP = TcpPending; Follow(Tcp, string.Join(".", TcpIP)); }
+            TcpPending = null;
             TcpLogin = false;
             return A("");
         }
@@ -161,7 +157,6 @@ class NetDevices
             return "SCE3211 IP=" + SceIP + " MAC=" + SceMac + " " + string.Join(" ", SceSet.Select(p => p.Key + "=" + p.Value))
                 + " | TcpDevice IP=" + string.Join(".", TcpIP) + " MAC=" + string.Join(".", TcpMac) + " Port=" + TcpPort
                 + " GW=" + string.Join(".", TcpGW) + " NM=" + string.Join(".", TcpMask) + " DI=" + string.Join(".", TcpDesIP)
-                + " TN=" + TcpTerminal + " DP=" + TcpDesPort + " DI2=" + string.Join(".", TcpDesIP2)
-                + string.Concat(TcpTags.Select(p => " P" + p.Key + "=" + Convert.ToHexString(p.Value)));
+                + " TN=" + TcpTerminal + " DP=" + TcpDesPort + " DI2=" + string.Join(".", TcpDesIP2);
     }
 }

@@ -9,8 +9,6 @@
 int rf_init(int port, int baud) { return port + 1; }
 int rf_reset(int dev, int msec) { return 0; }
 int rf_exit(int dev) { return 0; }
-int rf_beep(int dev, int time) { return 0; }
-int rf_halt(int dev) { return 0; }
 int rf_authentication(int dev, int mode, int secnr) { return 0; }
 
 int rf_card(int dev, int mode, int *snr)

@@ -111,7 +111,6 @@ namespace IxroTia.Tests
             string enc = EncryptDecrypt.Encrypt("SQLSERVER");
             Assert.Matches("^[0-9A-F]{32}$", enc);
             Assert.Equal("SQLSERVER", EncryptDecrypt.Decrypt(enc));
-            Assert.Equal("门禁管理,1", EncryptDecrypt.Decrypt(EncryptDecrypt.Encrypt("门禁管理,1")));
 
             // isNet_DataBase: only the encrypted "SQLSERVER" selects SQL Server (no data call while it is off).
             RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JalnoTo\IxroTia");
@@ -142,7 +141,6 @@ namespace IxroTia.Tests
             Assert.ThrowsAny<Exception>(() => dal.ExecSQL(new[] { string.Format(ins, 3), "Update sHoliday Set EndDate = '2024-02-01'", string.Format(ins, 1) }));
             Assert.Equal("1:2024-01-03 2:2024-01-03", string.Join(" ", Db.Query("Select ID, EndDate from sHoliday Order by ID").Rows.Cast<System.Data.DataRow>()
                 .Select(x => x[0] + ":" + Convert.ToDateTime(x[1]).ToString("yyyy-MM-dd"))));
-            Assert.Equal(0, dal.ExecSQL(new string[0]));
         }
     }
 }

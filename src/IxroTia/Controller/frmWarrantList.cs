@@ -670,7 +670,7 @@ namespace IxroTia.Controller
                 }
                 else
                 {//串口
-                    ucCommTrans1.ComTrans(tNum, Convert.ToInt32(Terminal), CommPara, (byte)0x12, 0, null, 3);
+                    ucCommTrans1.ComTrans(tNum, Convert.ToInt32(Terminal), CommPara, (byte)0x12, 0, null, 3000);
                 }
             }
             this.DialogResult = DialogResult.OK;
