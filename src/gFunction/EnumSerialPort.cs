@@ -45,7 +45,6 @@ namespace gFunction
                         count++;
                     }
                 }
-                Marshal.FreeHGlobal(pPortInfo);
                 if (count == 0)
                 {
                     return ports;
@@ -61,6 +60,10 @@ namespace gFunction
             {
                 MessageBox.Show("请开启Print Spooler服务：" + e.Message, "系统故障！", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return ports;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(pPortInfo);
             }
         }
     }

@@ -46,7 +46,11 @@ namespace gFunction
             if (Dev > 0)
             {
                 rf_authentication(Dev, 0, 0);
-                rf_card(Dev, 0, ref Snr);
+                // No card on the reader: Snr is 0, as the callers read it.
+                if (rf_card(Dev, 0, ref Snr) != 0)
+                {
+                    Snr = 0;
+                }
                 rf_reset(Dev, 10);
                 rf_exit(Dev);
                 return true;

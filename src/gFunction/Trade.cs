@@ -228,25 +228,26 @@ namespace gFunction
                     break;
                 case 0x1c://设置设备时钟
                     // Sets the clock from the PC's local time, sending the two-digit year in BCD,
-                    // so 2024 becomes 0x24. DateTime.Now is read again for each field, so a change
-                    // of second or minute between reads can give mixed fields.
-                    Tmp[Len++] = String2Byte(DateTime.Now.Year % 100);
-                    Tmp[Len++] = String2Byte(DateTime.Now.Month);
-                    Tmp[Len++] = String2Byte(DateTime.Now.Day);
+                    // so 2024 becomes 0x24. DateTime.Now is read once, so every field is of the
+                    // same instant.
+                    DateTime ClockNow = DateTime.Now;
+                    Tmp[Len++] = String2Byte(ClockNow.Year % 100);
+                    Tmp[Len++] = String2Byte(ClockNow.Month);
+                    Tmp[Len++] = String2Byte(ClockNow.Day);
 
                     // The device counts Sunday as 7, while .NET counts it as 0. Monday to Saturday
                     // go through as 1 to 6.
-                    if (DateTime.Now.DayOfWeek == DayOfWeek.Sunday)
+                    if (ClockNow.DayOfWeek == DayOfWeek.Sunday)
                     {
                         Tmp[Len++] = Convert.ToByte(7);
                     }
                     else
                     {
-                        Tmp[Len++] = Convert.ToByte(DateTime.Now.DayOfWeek);
+                        Tmp[Len++] = Convert.ToByte(ClockNow.DayOfWeek);
                     }
-                    Tmp[Len++] = String2Byte(DateTime.Now.Hour);
-                    Tmp[Len++] = String2Byte(DateTime.Now.Minute);
-                    Tmp[Len++] = String2Byte(DateTime.Now.Second);
+                    Tmp[Len++] = String2Byte(ClockNow.Hour);
+                    Tmp[Len++] = String2Byte(ClockNow.Minute);
+                    Tmp[Len++] = String2Byte(ClockNow.Second);
                     break;
                 case 0x1f://远程开门
                     myset = dal.GetDataSet("Select * from mDoorOftenStatus Where ID = " +
