@@ -543,6 +543,8 @@ namespace IxroTia
             // Looks the card up in the cached employee table. With no match, the name is "-" and
             // the no-photo image is shown.
             DataRow[] dRowEmp = dtEmployee.Select("CardID = '" + CardID + "'");
+            // The photo shown so far is released once the new one is in place.
+            Image OldPhoto = this.picPhoto.Image;
 			if(dRowEmp.Length>0)
 			{
 				EmployeeName = dRowEmp[0]["EmployeeName"].ToString();
@@ -570,9 +572,8 @@ namespace IxroTia
 				else
 				{
                     picPhoto.SizeMode = PictureBoxSizeMode.StretchImage;
-					// NoPhoto.gif is opened by relative path, so it resolves against the current
-					// directory, not the startup folder.
-					this.picPhoto.Image = Image.FromFile("NoPhoto.gif");
+					// NoPhoto.gif is opened from the program's folder, whatever the working directory.
+					this.picPhoto.Image = Image.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NoPhoto.gif"));
 				}
 
 			}
@@ -580,8 +581,9 @@ namespace IxroTia
             {
                 EmployeeName = "-";
                 picPhoto.SizeMode = PictureBoxSizeMode.StretchImage;
-                this.picPhoto.Image = Image.FromFile("NoPhoto.gif");
+                this.picPhoto.Image = Image.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NoPhoto.gif"));
 			}
+            if (OldPhoto != null) OldPhoto.Dispose();
             // Door number from the controller number's first digit. "1…" is always door 1. "2…"
             // gives door 1 for readers 0–1 and door 2 for readers 2 and up. Any other number gives
             // door = reader + 1. For example, controller 27001 with reader 3 gives door 2.

@@ -109,7 +109,8 @@ namespace IxroTia.Tests
             frmAccount f = Open();
             Select(f, "002");
 
-            // Issue: no card on the reader first, then a card (only its low 3 bytes are kept).
+            // Issue, in the no-card view: no card on the reader first, then a card (only its low 3 bytes are kept).
+            Ui.Do(() => Ui.Field<RadioButton>(f, "rbNone").Checked = true);
             RightClick(f, 0);
             Assert.True(Ui.Get(() => Ui.Field<ContextMenuStrip>(f, "cmEmployee").Visible));
             Assert.Equal("1000111 人员状态：正常", Menu(f));
@@ -121,6 +122,9 @@ namespace IxroTia.Tests
             Ui.Do(Press(r, "btnRead"));
             Assert.StartsWith("操作成功", Ui.NextMessage());
             Ui.Wait(t);
+            Assert.Equal("", Rows(f));
+            Assert.Equal("该部门下有人员，请先删除人员！", Ui.Message(Press(f, "mnuDeleteDepartment")));
+            Ui.Do(() => Ui.Field<RadioButton>(f, "rbAll").Checked = true);
             Assert.Equal("E01,张三,00A1B2C3,,N,", Rows(f));
 
             // Replace: the old card's rights are copied to the new card (dFlag 0), the old rows
@@ -196,6 +200,7 @@ namespace IxroTia.Tests
         {
             string file = Path.Combine(App.TempDir, "people.csv");
             File.WriteAllText(file, "E10,Alice,001,abcdef,r1\nE11,Bob,999,,\n");
+            Db.Exec("Insert into sEmployee(EmployeeID,EmployeeName,DepartmentID,CardType,Status) Values('E09','Carol','001',NULL,'N')");   // no card type
             frmAccount f = Open();
             var t = Ui.Start(Press(f, "btnImportData"));
             var im = Ui.WaitForm<frmImportAccount>();
@@ -204,7 +209,7 @@ namespace IxroTia.Tests
             Assert.Equal("第2行（部门不存在）：E11,Bob,999,,", Ui.Get(() => Ui.Field<TextBox>(im, "txtResult").Text.Trim()));
             Ui.Do(Press(im, "btnClose"));
             Ui.Wait(t);
-            Assert.Equal("E10,Alice,00ABCDEF,,N,r1", Rows(f));
+            Assert.Equal("E09,Carol,,,N,|E10,Alice,00ABCDEF,,N,r1", Rows(f));
         }
 
         // ---- helpers shared with CardTests ----

@@ -247,7 +247,10 @@ namespace IxroTia.Tests
                 string noPhoto = none.Width + "x" + none.Height + " StretchImage";
                 Assert.Equal("00123456|张三|T27001-前门（进门）|正常通过|经理|" + noPhoto, swipe("123456", "0", 0, 1));
                 Assert.Equal("00ABCDEF|李四|T27001-后门（出门）|卡无权||50x60 CenterImage", swipe("ABCDEF", "3", 11, 2));
-                Assert.Equal("00999999|-|T27001-前门（出门）|无此卡||" + noPhoto, swipe("999999", "1", 9, 3));
+                string cwd = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Path.GetTempPath();   // the program's images come from its own folder
+                try { Assert.Equal("00999999|-|T27001-前门（出门）|无此卡||" + noPhoto, swipe("999999", "1", 9, 3)); }
+                finally { Environment.CurrentDirectory = cwd; }
                 Assert.Equal("非刷卡事件|-|T27001-后门（进门）|出门按钮开门||" + noPhoto, swipe("000000", "2", 18, 4));
                 Assert.Equal("非刷卡事件|张三|T27001-前门（进门）|超级密码开门|经理|" + noPhoto, swipe("123456", "0", 1, 5));
                 Assert.Equal(5, Ui.Get(() => Ui.Field<TextBox>(f, "txtResult").Lines.Count(l => l.Length > 0)));

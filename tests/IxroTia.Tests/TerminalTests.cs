@@ -88,7 +88,7 @@ namespace IxroTia.Tests
             string msg = Ui.NextMessage();
             Ui.Wait(t);
             DateTime clock = DateTime.Parse(dev.Send("CLOCK 21001"));
-            var m = System.Text.RegularExpressions.Regex.Match(msg, "^通讯成功！\r\n\r\b当前控制器时间：(\\S+ \\S+) (星期.)$");
+            var m = System.Text.RegularExpressions.Regex.Match(msg, "^通讯成功！\r\n\r\n当前控制器时间：(\\S+ \\S+) (星期.)$");
             Assert.True(m.Success, msg);
             Assert.InRange((clock - DateTime.Parse(m.Groups[1].Value)).TotalSeconds, 0, 5);
             Assert.Equal("星期" + "日一二三四五六"[(int)clock.DayOfWeek], m.Groups[2].Value);
@@ -99,6 +99,17 @@ namespace IxroTia.Tests
             Ui.NextMessage(DialogResult.Yes);
             Assert.Equal("通讯失败！", Ui.NextMessage());
             Ui.Wait(t);
+
+            // A reply too short to read: the error goes up, and the form is usable again.
+            var bad = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            bad.Start();
+            Db.Exec("Update sTerminal Set PortNum = @p0", ((System.Net.IPEndPoint)bad.LocalEndpoint).Port);
+            System.Threading.Tasks.Task.Run(() => { using (var c = bad.AcceptTcpClient()) { c.GetStream().Read(new byte[64], 0, 64); c.GetStream().Write(new byte[] { 0xB7, 0xB7 }, 0, 2); Thread.Sleep(1000); } });
+            t = Ui.Start(() => Ui.Field<Button>(f, "btnTestTerminal").PerformClick());
+            Ui.NextMessage(DialogResult.Yes);
+            Assert.IsType<FormatException>(Assert.ThrowsAny<Exception>(() => Ui.Wait(t)).GetBaseException());
+            Assert.True(Ui.Get(() => Ui.Field<GroupBox>(f, "gbContent").Enabled));
+            bad.Stop();
         }
 
         [Fact]
@@ -117,6 +128,25 @@ namespace IxroTia.Tests
             Assert.True(Ui.Get(() => f.Enabled));
             Assert.Equal("21001|127.0.0.1|" + dev.TcpPort(21001) + "|" + dev.ListenPort(21001),
                 string.Join("|", new[] { "txtTerminalNum", "txtIP", "txtPortNum", "txtListenPortNum" }.Select(n => Text(f, n))));
+
+            // A module that answers the search but not the login: its row keeps the placeholders.
+            dev.Dispose();
+            dev = null;
+            using (var u = new System.Net.Sockets.UdpClient(65535))
+            {
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                    try { while (true) if (u.Receive(ref from)[0] == 'X') u.Send(System.Text.Encoding.ASCII.GetBytes("A00-1E-C0-32-11-09/"), 19, from); }
+                    catch (Exception) { }
+                });
+                t = Ui.Start(() => Ui.Field<Button>(f, "btnSelect").PerformClick());
+                g = Grid(Ui.WaitForm<frmNetDeviceList7878>());
+                Pick(g, Sce);
+                Ui.Do(() => Ui.Call(g, "OnDoubleClick", EventArgs.Empty));
+                Ui.Wait(t);
+            }
+            Assert.Equal("|127.0.0.1|0|0", string.Join("|", new[] { "txtTerminalNum", "txtIP", "txtPortNum", "txtListenPortNum" }.Select(n => Text(f, n))));
         }
 
         [Fact]

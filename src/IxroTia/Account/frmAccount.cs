@@ -233,7 +233,8 @@ namespace IxroTia.Account
                     // '00000000' is shown blank. dgData_MouseDown still checks for both forms.
                     dr["CardID"] = dr["CardID"].ToString().Replace("00000000", "");
                     // CardType is placed into the filter unquoted, so it has to be a number for
-                    // the expression to parse.
+                    // the expression to parse. A person without a type keeps an empty type name.
+                    if (dr["CardType"] is DBNull) continue;
                     DataRow[] drType = dsCardType.Tables[0].Select("ID = " + dr["CardType"]);
                     if (drType.Length > 0)
                     {
@@ -333,14 +334,14 @@ namespace IxroTia.Account
         /// </summary>
         private void mnuDeleteDepartment_Click(object sender, EventArgs e)
         {
-            // The child check uses the tree and the person check uses the grid, so both must
-            // reflect the selected node. The grid is only as current as the last GetEmployee call.
+            // The child check uses the tree and the person check reads sEmployee, so people that
+            // the no-card view hides count too.
             if (tvData.SelectedNode.Nodes.Count > 0)
             {
                 MessageBox.Show("该部门下有子部门，请先删除子部门！", "删除部门", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (dgData.RowCount > 0)
+            if (dal.GetDataSet("Select Account from sEmployee Where DepartmentID = @p0", tvData.SelectedNode.Tag.ToString()).Tables[0].Rows.Count > 0)
             {
                 MessageBox.Show("该部门下有人员，请先删除人员！", "删除部门", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -745,8 +746,12 @@ namespace IxroTia.Account
                     int RowInd = dgData.CurrentCell.RowIndex;
                     GetEmployee();
 
-                    dgData.CurrentCell = dgData.Rows[RowInd].Cells["EmployeeID"];
-                    dgData.Rows[RowInd].Selected = true;
+                    // In the no-card view the person has left the list, and may have been its last row.
+                    if (RowInd < dgData.RowCount)
+                    {
+                        dgData.CurrentCell = dgData.Rows[RowInd].Cells["EmployeeID"];
+                        dgData.Rows[RowInd].Selected = true;
+                    }
                 }
                 else
                 {

@@ -67,7 +67,7 @@ namespace IxroTia.Account
                     // skipped by the empty catch.
                     string strCardID = Convert.ToInt32(ds.Tables[0].Rows[i]["CardID"].ToString(), 16).ToString().PadLeft(10, '0');
                     lstCardID.Items.Add(strCardID + "\t" + ds.Tables[0].Rows[i]["sDateTime"]);
-                    if (lstCardID.Items.Count > 0)
+                    if (lstCardID.Items.Count > 1)
                     {
                         // A card matching the item just before it is dropped, so repeated swipes
                         // in a row show once.

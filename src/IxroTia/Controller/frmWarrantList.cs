@@ -629,8 +629,8 @@ namespace IxroTia.Controller
             {
                 dal.UpdateRecordset("Update mWarrant Set dFlag = 0 Where TerminalNum in (" + Convert.ToInt32(_TerminalNumList.Split(',')[n].Split('-')[0]) + ")");
             }
-            // An entry is skipped when an earlier entry's text starts with the same controller
-            // number, so a controller with several doors is signalled once.
+            // An entry is skipped when an earlier entry has the same controller number, so a
+            // controller with several doors is signalled once.
             string[] strings = _TerminalNumList.Split(',');
             for (int i = 0; i < strings.Length; i++)
             {
@@ -638,7 +638,7 @@ namespace IxroTia.Controller
                 bool t = false;
                 for (int j = 0; j < i; j++)
                 {
-                    if (strings[j].StartsWith(tNum.ToString()))
+                    if (Convert.ToInt32(strings[j].Split('-')[0]) == tNum)
                     {
                         t = true;
                         break;

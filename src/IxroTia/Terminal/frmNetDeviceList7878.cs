@@ -37,9 +37,9 @@ namespace IxroTia.Terminal
             btnChangeIP.Visible = false;
             btnConfig.Visible = false; 
 
+            Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             try
             {
-                Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 // An unparsable address throws into the catch, which leaves an empty grid.
                 IPAddress BroadcastIP = IPAddress.Parse(xIP);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 255);
@@ -96,6 +96,10 @@ namespace IxroTia.Terminal
             }
             catch
             { }
+            finally
+            {
+                UdpServer.Close();
+            }
         }
         private void ToTable(string xIP, string xMac)
         {
@@ -113,6 +117,7 @@ namespace IxroTia.Terminal
             dr.Cells["xMac"].Value = xMac;
             // Placeholders stay visible for any query the device does not answer.
             dr.Cells["xDeviceType"].Value = "SCE3211";
+            dr.Cells["xTerminalNum"].Value = "";
                  
             dr.Cells["xGateWay"].Value = "0.0.0.0";
             dr.Cells["xSubNet"].Value = "0.0.0.0";
@@ -291,9 +296,9 @@ namespace IxroTia.Terminal
         {
             Cursor.Current = Cursors.WaitCursor;
             int iLen = 0; 
+            Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             try
             {
-                Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 IPAddress BroadcastIP = IPAddress.Parse(strIP);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 255);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
@@ -311,6 +316,10 @@ namespace IxroTia.Terminal
             catch
             {
                
+            }
+            finally
+            {
+                UdpServer.Close();
             }
 
             Cursor.Current = Cursors.Default;
@@ -461,9 +470,9 @@ namespace IxroTia.Terminal
         {
             Cursor.Current = Cursors.WaitCursor;
             int iLen = 0;
+            Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             try
             {
-                Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 IPAddress BroadcastIP = IPAddress.Parse(strIP);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 255);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
@@ -487,6 +496,10 @@ namespace IxroTia.Terminal
                     DeviceIP="255.255.255.255";
                     return xSocketTrans(DeviceIP, PortNum, SendBuff, SleepTime, ref RecBuff, ref DeviceIP);
                 }
+            }
+            finally
+            {
+                UdpServer.Close();
             }
 
             Cursor.Current = Cursors.Default;
@@ -585,9 +598,9 @@ namespace IxroTia.Terminal
         /// </summary>
         private void SearchNetNode(string xxIP)
         {
+            Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             try
             {
-                Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 IPAddress BroadcastIP = IPAddress.Parse(xxIP);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 255);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
@@ -680,6 +693,10 @@ namespace IxroTia.Terminal
             }
             catch
             { }
+            finally
+            {
+                UdpServer.Close();
+            }
         }
 
         private void btnSearchByIP_Click(object sender, EventArgs e)

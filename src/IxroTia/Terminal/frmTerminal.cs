@@ -142,39 +142,44 @@ namespace IxroTia.Terminal
                 gbContent.Enabled = false;
                 tsInfo.Text = "通讯正在进行中……";
 
-                byte[] outData = null;
-                bool IsTcp = false;
-                int tNum = Convert.ToInt32(txtTerminalNum.Text.Trim());
-                // The test uses the port stored for this number, not the text box. It falls back
-                // to 1001 when there is no row or PortNum is empty.
-                int PortNum = 1001;
-                DataSet ds = dal.GetDataSet("Select * from sTerminal Where TerminalNum = " + tNum);
-                if (ds.Tables[0].Rows.Count > 0)
+                try
                 {
-                    if (ds.Tables[0].Rows[0]["PortNum"].ToString().Length > 0)
+                    byte[] outData = null;
+                    bool IsTcp = false;
+                    int tNum = Convert.ToInt32(txtTerminalNum.Text.Trim());
+                    // The test uses the port stored for this number, not the text box. It falls back
+                    // to 1001 when there is no row or PortNum is empty.
+                    int PortNum = 1001;
+                    DataSet ds = dal.GetDataSet("Select * from sTerminal Where TerminalNum = " + tNum);
+                    if (ds.Tables[0].Rows.Count > 0)
                     {
-                        PortNum = Convert.ToInt32(ds.Tables[0].Rows[0]["PortNum"]);
+                        if (ds.Tables[0].Rows[0]["PortNum"].ToString().Length > 0)
+                        {
+                            PortNum = Convert.ToInt32(ds.Tables[0].Rows[0]["PortNum"]);
+                        }
+                    }
+                    ds.Dispose();
+                    // Command 0x30 reads the controller clock. ParseData must be called with the same
+                    // code to pick the matching layout.
+                    outData = ucCommTrans1.NetTrans(tNum, IP, 0x30, 0x00, null, PortNum);
+                    IsTcp = true;
+
+                    if (outData == null)
+                    {
+                        MessageBox.Show("通讯失败！", "通讯测试", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    else
+                    {
+                        ParseData(0x30, tNum, IsTcp, outData);
                     }
                 }
-                ds.Dispose();
-                // Command 0x30 reads the controller clock. ParseData must be called with the same
-                // code to pick the matching layout.
-                outData = ucCommTrans1.NetTrans(tNum, IP, 0x30, 0x00, null, PortNum);
-                IsTcp = true;
-
-                if (outData == null)
+                finally
                 {
-                    MessageBox.Show("通讯失败！", "通讯测试", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    tsInfo.Text = "";
+                    lblCount.Text = "";
+                    gbContent.Enabled = true;
+                    Cursor.Current = Cursors.Default;
                 }
-                else
-                {
-                    ParseData(0x30, tNum, IsTcp, outData);
-                }
-
-                tsInfo.Text = "";
-                lblCount.Text = "";
-                gbContent.Enabled = true;
-                Cursor.Current = Cursors.Default;
             }
         }
 
@@ -202,7 +207,7 @@ namespace IxroTia.Terminal
                         string d3 = d2.Substring(0, 8).Insert(4, "-").Insert(7, "-");
                         string d4 = str[(Convert.ToInt32(d2.Substring(8, 2)) - 1)];
                         string d5 = d2.Substring(10, 6).Insert(2, ":").Insert(5, ":");
-                        MessageBox.Show("通讯成功！" + "\r\n\r\b" + "当前控制器时间：" + d3 + " " + d5 + " " + d4, "通讯测试", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show("通讯成功！" + "\r\n\r\n" + "当前控制器时间：" + d3 + " " + d5 + " " + d4, "通讯测试", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     break;
             }

@@ -32,7 +32,12 @@ namespace IxroTia.Tests.Harness
                 marshal.CreateControl();
                 IntPtr h = marshal.Handle;
                 ready.Set();
-                Application.Run();
+                // On Mono an exception in a Timer tick leaves Application.Run: note it and go on.
+                while (true)
+                {
+                    try { Application.Run(); return; }
+                    catch (Exception e) { lock (errors) errors.Add(e); }
+                }
             });
             t.IsBackground = true;
             t.SetApartmentState(ApartmentState.STA);
