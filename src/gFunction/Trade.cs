@@ -35,8 +35,6 @@ namespace gFunction
             Tmp[Len++] = 0xb7;
             Tmp[Len++] = 0x01;
 
-            // The formatted string is discarded, so this line has no effect on the packet.
-            DeviceNum.ToString("X").PadLeft(4, '0');
             // The device number goes out big-endian. Convert.ToByte throws if DeviceNum is above
             // 0xFFFF or negative.
             Tmp[Len++] = Convert.ToByte(DeviceNum >> 8);

@@ -51,7 +51,7 @@ namespace IxroTia.Terminal
                 // This same EndPoint is passed by ref to ReceiveFrom, which overwrites it with
                 // each reply's sender. The device IP comes from that sender address, not from the
                 // reply text.
-                EndPoint LocalEndPoint = (EndPoint)BroadCastEndPoint;
+                EndPoint LocalEndPoint = BroadCastEndPoint;
                 Byte[] SendBuff = new Byte[1];
                 SendBuff[0] = Convert.ToByte('X');
                 UdpServer.SendTo(SendBuff, 0, SendBuff.Length, SocketFlags.None, LocalEndPoint); 
@@ -86,9 +86,8 @@ namespace IxroTia.Terminal
                         string RecString = System.Text.Encoding.ASCII.GetString(ReadBuff, 0, recCount);
                         string[] CountText = RecString.Split('/');
                         string xMac = CountText[0].Substring(1);
-                        string xxIP = DeviceIP;
 
-                        ToTable(xxIP, xMac);
+                        ToTable(DeviceIP, xMac);
                     }
                 }
                 UdpServer.Shutdown(SocketShutdown.Both);
@@ -303,7 +302,7 @@ namespace IxroTia.Terminal
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 255);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
                 IPEndPoint BroadCastEndPoint = new IPEndPoint(BroadcastIP, 65535);
-                EndPoint LocalEndPoint = (EndPoint)BroadCastEndPoint;
+                EndPoint LocalEndPoint = BroadCastEndPoint;
  
                 UdpServer.SendTo(SendBuff, 0, SendBuff.Length, SocketFlags.None, LocalEndPoint);
                 // The reply is queued by the socket during the sleep. A device slower than
@@ -480,7 +479,7 @@ namespace IxroTia.Terminal
                 // 3000 ms.
                 UdpServer.ReceiveTimeout = 3000;
                 IPEndPoint BroadCastEndPoint = new IPEndPoint(BroadcastIP, PortNum);
-                EndPoint LocalEndPoint = (EndPoint)BroadCastEndPoint;
+                EndPoint LocalEndPoint = BroadCastEndPoint;
 
                 UdpServer.SendTo(SendBuff, 0, SendBuff.Length, SocketFlags.None, LocalEndPoint);
                 Sleep(SleepTime);
@@ -596,17 +595,17 @@ namespace IxroTia.Terminal
         /// the port (high byte first); 10-13 the IP; 14-17 the gateway; 18-21 the mask; 22-25 the
         /// server IP; 26-27 the terminal number; 28-29 the server port; 30-33 the second server IP.
         /// </summary>
-        private void SearchNetNode(string xxIP)
+        private void SearchNetNode(string xIP)
         {
             Socket UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             try
             {
-                IPAddress BroadcastIP = IPAddress.Parse(xxIP);
+                IPAddress BroadcastIP = IPAddress.Parse(xIP);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 255);
                 UdpServer.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
 
                 IPEndPoint BroadCastEndPoint = new IPEndPoint(BroadcastIP, 65535);
-                EndPoint LocalEndPoint = (EndPoint)BroadCastEndPoint;
+                EndPoint LocalEndPoint = BroadCastEndPoint;
                 Byte[] SendBuff = new Byte[1];
                 SendBuff[0] = Convert.ToByte('Z');
                 UdpServer.SendTo(SendBuff, 0, SendBuff.Length, SocketFlags.None, LocalEndPoint);

@@ -1,5 +1,3 @@
-#region
-
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -9,8 +7,6 @@ using System.Windows.Forms;
 using ADODAL;
 using CommTrans;
 using gFunction;
-
-#endregion
 
 namespace IxroTia.Terminal
 {
