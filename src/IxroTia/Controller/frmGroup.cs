@@ -190,12 +190,12 @@ namespace IxroTia.Controller
                 return;
             }
             // GroupMember is a comma list of Accounts, e.g. "12,37,40".
-            string aa = cmbGroup.SelectedValue.ToString();
-            string[] bb;
-            bb = aa.Split(',');
-            if (bb.Length > 0)
+            string GroupMember = cmbGroup.SelectedValue.ToString();
+            string[] Accounts;
+            Accounts = GroupMember.Split(',');
+            if (Accounts.Length > 0)
             {
-                ForeachNode(tvData.Nodes[0], bb);
+                ForeachNode(tvData.Nodes[0], Accounts);
             }
         }
 

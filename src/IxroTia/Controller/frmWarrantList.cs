@@ -635,16 +635,16 @@ namespace IxroTia.Controller
             for (int i = 0; i < strings.Length; i++)
             {
                 var tNum = Convert.ToInt32(strings[i].Split('-')[0]);
-                bool t = false;
+                bool Repeated = false;
                 for (int j = 0; j < i; j++)
                 {
                     if (Convert.ToInt32(strings[j].Split('-')[0]) == tNum)
                     {
-                        t = true;
+                        Repeated = true;
                         break;
                     }
                 }
-                if(t) continue;
+                if(Repeated) continue;
                 string Terminal = "";
                 // These defaults are used when sTerminal has no row for the controller.
                 int Port = 1001;
