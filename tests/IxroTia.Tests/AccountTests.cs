@@ -9,7 +9,7 @@ using Xunit;
 
 namespace IxroTia.Tests
 {
-    /// <summary>Job 3: personnel (frmAccount and its dialogs).</summary>
+    /// <summary>Personnel (frmAccount and its dialogs).</summary>
     public class AccountTests : UiTest
     {
         public AccountTests(AppFixture app) : base(app)

@@ -8,7 +8,7 @@ using static IxroTia.Tests.AccountTests;
 
 namespace IxroTia.Tests
 {
-    /// <summary>Job 4: the card device and batch issue from controller records (frmSetDevice, frmGetCardID).</summary>
+    /// <summary>The card device and batch issue from controller records (frmSetDevice, frmGetCardID).</summary>
     public class CardTests : UiTest
     {
         const string Mdata = "Select CardID,TerminalNum,DoorNum,ReaderNum,OperaResult,OperaCode,Account from mData Order by CardID";

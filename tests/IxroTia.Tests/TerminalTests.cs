@@ -9,7 +9,7 @@ using Xunit;
 
 namespace IxroTia.Tests
 {
-    /// <summary>Jobs 7 and 8: controllers (frmTerminal and its expand, advanced and super-password dialogs) and network devices.</summary>
+    /// <summary>Controllers (frmTerminal and its expand, advanced and super-password dialogs) and network devices.</summary>
     public class TerminalTests : UiTest
     {
         Devices dev;
