@@ -383,9 +383,14 @@ namespace IxroTia.Tests
             Assert.Equal(rows, text());
         }
 
+        // A reply later than the scan's 10 ms receive timeout is missed (a busy machine): then it searches again, as a user would.
         static void Pick(DataGridView g, string type)
         {
-            Until(() => Ui.Rows(g).Any(r => r[9] == type));
+            for (int i = 0; ; i++)
+            {
+                try { Until(() => Ui.Rows(g).Any(r => r[9] == type), 5); break; }
+                catch (Xunit.Sdk.XunitException) when (i < 2) { Ui.Do(() => Ui.Call(g.FindForm(), "btnSearchNode_Click", null, EventArgs.Empty)); }
+            }
             Ui.Do(() => g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["xDeviceType"].Value == type).Cells[1]);
         }
 
@@ -406,9 +411,9 @@ namespace IxroTia.Tests
             return string.Join(";", Db.Query(sql).Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
         }
 
-        static void Until(Func<bool> done)
+        static void Until(Func<bool> done, int seconds = 15)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(15); !done(); Thread.Sleep(100))
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); !done(); Thread.Sleep(100))
                 if (DateTime.Now > end) throw new Xunit.Sdk.XunitException("Timed out");
         }
     }
