@@ -91,7 +91,6 @@ namespace IxroTia.Terminal
                     }
                 }
                 UdpServer.Shutdown(SocketShutdown.Both);
-                UdpServer.Close();
             }
             catch
             { }
@@ -310,7 +309,6 @@ namespace IxroTia.Terminal
                 Sleep(SleepTime);
                 iLen = UdpServer.ReceiveFrom(RecBuff, RecBuff.Length, SocketFlags.None, ref LocalEndPoint); 
                 UdpServer.Shutdown(SocketShutdown.Both);
-                UdpServer.Close();
             }
             catch
             {
@@ -486,7 +484,6 @@ namespace IxroTia.Terminal
 
                 iLen = UdpServer.ReceiveFrom(RecBuff, RecBuff.Length, SocketFlags.None, ref LocalEndPoint); 
                 UdpServer.Shutdown(SocketShutdown.Both);
-                UdpServer.Close();
             }
             catch
             {
@@ -688,7 +685,6 @@ namespace IxroTia.Terminal
                         }
                 }
                 UdpServer.Shutdown(SocketShutdown.Both);
-                UdpServer.Close();
             }
             catch
             { }
