@@ -13,10 +13,13 @@ namespace IxroTia.Tests
 
         static string Hex(byte[] b) { return b == null ? null : BitConverter.ToString(b).Replace("-", " "); }
 
-        // A frame without 0xB7/0xBE inside: its checksum must hold; returns "status code | payload".
+        // A frame with its escapes undone (the clock's checksum may hold 0xB7/0xBE): its checksum must hold; returns "status code | payload".
         static string Frame(int dev, byte code, int snr, byte[] data = null)
         {
-            byte[] f = new Trade().Encoder(dev, code, snr, data);
+            byte[] e = new Trade().Encoder(dev, code, snr, data);
+            var u = new System.Collections.Generic.List<byte> { e[0] };
+            for (int i = 1; i < e.Length - 1; i++) u.Add(e[i] != 0xBE ? e[i] : e[++i] == 0xBF ? (byte)0xB7 : (byte)0xBE);
+            byte[] f = u.Concat(new[] { e[e.Length - 1] }).ToArray();
             int n = f.Length;
             Assert.True(f[0] == 0xB7 && f[1] == 0x01 && f[n - 1] == 0xB7 && (f[2] << 8) + f[3] == dev);
             Assert.Equal(f.Skip(1).Take(n - 4).Sum(x => x), (f[n - 3] << 8) + f[n - 2]);
